@@ -1,5 +1,5 @@
 using DRAVEVIO.Robotics.Dcl;
-using DRAVEVIO.Robotics.Dcl.Controller;
+using static DRAVEVIO.Robotics.Dcl.Controller;
 using DRAVEVIO.Robotics.Tps.Resources;
 using DRAVEVIO.Robotics.Tps.Settings;
 using DRAVEVIO.Robotics.Tps.Windows.Forms;

@@ -428,8 +428,7 @@ namespace DRAVEVIO.Robotics.Tps.Views
 								caption = _tpsRM.GetString("VIEWRST_TXT_RHWARNING");
 								break;
 						}
-						// On this branch a failed restart returns without showing the message and
-						// caption built above, so the user gets no dialog here.
+						GTPUMessageBox.Show(this, null, message, caption, MessageBoxIcon.Exclamation, MessageBoxButtons.OK);
 						return;
 					}
 				}

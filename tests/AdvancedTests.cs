@@ -24,8 +24,9 @@ namespace Tests
 			{
 				GTPUMasterDialog advanced = pendant.OpenAdvanced();
 				Assert.True(Mode(advanced, "VIEWRST_TXT_MODE1").Checked);
-				// X-start is offered on the pendant's own operating system only.
+				// X-start and C-start are offered on the pendant's own operating system only.
 				Assert.False(Mode(advanced, "VIEWRST_TXT_MODE4").Visible);
+				Assert.False(Mode(advanced, "VIEWRST_TXT_MODE5").Visible);
 				Mode(advanced, "VIEWRST_TXT_MODE3").PerformClick();
 				Pendant.Click(FactoryReset(advanced));
 				advanced.ActionItem.PerformClick();

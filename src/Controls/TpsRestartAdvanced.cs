@@ -255,9 +255,6 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 		/// </summary>
 		private void RedoUIControls()
 		{
-			if(_groupBox1.Controls.Contains(_radioButton7))
-				_groupBox1.Controls.Remove(_radioButton7);
-
 			if(_groupBox1.Controls.Contains(_label7))
 				_groupBox1.Controls.Remove(_label7);
 

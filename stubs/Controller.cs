@@ -47,14 +47,7 @@ namespace DRAVEVIO.Robotics.Dcl
 			XStart,
 			CStart,
 			BStart,
-			SStart,
-			Raw = WarmStart,
-			Boot = IStart,
-			Current = PStart,
-			Power = XStart,
-			Start = CStart,
-			FactorySafe = BStart,
-			Installation = SStart
+			SStart
 		}
 
 		public enum StateType

@@ -217,20 +217,20 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 
 				// Button texts come from RestartModeText, so this dialog and any other caller show
 				// the same wording for each mode.
-				_radioButton1.Text = RestartModeText(tpsRM, RestartModeType.Raw);
-				_radioButton4.Text = RestartModeText(tpsRM, RestartModeType.Boot);
-				_radioButton5.Text = RestartModeText(tpsRM, RestartModeType.Current);
-				_radioButton6.Text = RestartModeText(tpsRM, RestartModeType.Power);
-				_radioButton7.Text = RestartModeText(tpsRM, RestartModeType.Start);
-				_radioButton3.Text = RestartModeText(tpsRM, RestartModeType.FactorySafe);
-				_radioButton2.Text = RestartModeText(tpsRM, RestartModeType.Installation);
+				_radioButton1.Text = RestartModeText(tpsRM, RestartModeType.WarmStart);
+				_radioButton4.Text = RestartModeText(tpsRM, RestartModeType.IStart);
+				_radioButton5.Text = RestartModeText(tpsRM, RestartModeType.PStart);
+				_radioButton6.Text = RestartModeText(tpsRM, RestartModeType.XStart);
+				_radioButton7.Text = RestartModeText(tpsRM, RestartModeType.CStart);
+				_radioButton3.Text = RestartModeText(tpsRM, RestartModeType.BStart);
+				_radioButton2.Text = RestartModeText(tpsRM, RestartModeType.SStart);
 				_checkBox1.Text = _tpsRM.GetString("VIEWRST_TXT_FACTORY_RESET");
 				_groupBox1.Title = _tpsRM.GetString("VIEWRST_TXT_MODEHEADING");
 				ActionItem.Text = _tpsRM.GetString("STBEVT_TXT_NEXT");
 				CancelItem.Text = _tpsRM.GetString("COMMON_TXT_CANCEL");
 				this.Name = "RestartAdv";
 
-				// The Current mode cannot be chosen while the motors are on. It stays visible but
+				// The P-start mode cannot be chosen while the motors are on. It stays visible but
 				// disabled.
 				if (rc.State == StateType.Motoron)
 				{
@@ -490,25 +490,25 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 				// still takes the new value.
 				switch (r)
 				{
-					case RestartModeType.Raw:
+					case RestartModeType.WarmStart:
 						_radioButton1.Checked = true;
 						break;
-					case RestartModeType.Boot:
+					case RestartModeType.IStart:
 						_radioButton4.Checked = true;
 						break;
-					case RestartModeType.Current:
+					case RestartModeType.PStart:
 						_radioButton5.Checked = true;
 						break;
-					case RestartModeType.Power:
+					case RestartModeType.XStart:
 						_radioButton6.Checked = true;
 						break;
-					case RestartModeType.Start:
+					case RestartModeType.CStart:
 						_radioButton7.Checked = true;
 						break;
-					case RestartModeType.FactorySafe:
+					case RestartModeType.BStart:
 						_radioButton3.Checked = true;
 						break;
-					case RestartModeType.Installation:
+					case RestartModeType.SStart:
 						_radioButton2.Checked = true;
 						break;
 				}
@@ -529,7 +529,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton1.Checked)
 				{
-					_restartMode = RestartModeType.Raw;
+					_restartMode = RestartModeType.WarmStart;
 				}
 			}
 			catch (Exception ex)
@@ -544,7 +544,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton4.Checked)
 				{
-					_restartMode = RestartModeType.Boot;
+					_restartMode = RestartModeType.IStart;
 				}
 			}
 			catch (Exception ex)
@@ -559,7 +559,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton5.Checked)
 				{
-					_restartMode = RestartModeType.Current;
+					_restartMode = RestartModeType.PStart;
 				}
 			}
 			catch (Exception ex)
@@ -574,7 +574,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton6.Checked)
 				{
-					_restartMode = RestartModeType.Power;
+					_restartMode = RestartModeType.XStart;
 				}
 			}
 			catch (Exception ex)
@@ -603,7 +603,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton7.Checked)
 				{
-					_restartMode = RestartModeType.Start;
+					_restartMode = RestartModeType.CStart;
 				}
 			}
 			catch (Exception ex)
@@ -618,7 +618,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton3.Checked)
 				{
-					_restartMode = RestartModeType.FactorySafe;
+					_restartMode = RestartModeType.BStart;
 				}
 			}
 			catch (Exception ex)
@@ -633,7 +633,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			{
 				if (_radioButton2.Checked)
 				{
-					_restartMode = RestartModeType.Installation;
+					_restartMode = RestartModeType.SStart;
 				}
 			}
 			catch (Exception ex)
@@ -687,31 +687,31 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 				{
 					switch (restartType)
 					{
-						case RestartModeType.FactorySafe:
+						case RestartModeType.BStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE6");
 							break;
 
-						case RestartModeType.Start:
+						case RestartModeType.CStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE5");
 							break;
 
-						case RestartModeType.Boot:
+						case RestartModeType.IStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE2");
 							break;
 
-						case RestartModeType.Current:
+						case RestartModeType.PStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE3");
 							break;
 
-						case RestartModeType.Installation:
+						case RestartModeType.SStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE7");
 							break;
 
-						case RestartModeType.Raw:
+						case RestartModeType.WarmStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE1");
 							break;
 
-						case RestartModeType.Power:
+						case RestartModeType.XStart:
 							restartMode = tpsRM.GetString("VIEWRST_TXT_MODE4");
 							break;
 

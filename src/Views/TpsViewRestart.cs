@@ -316,15 +316,12 @@ namespace DRAVEVIO.Robotics.Tps.Views
 
 		private string GetRestartErrorMessage(int hResult)
 		{
-			string result = String.Empty;
 			// Appends the code as eight uppercase hex digits. For example, -1 shows as 0xFFFFFFFF,
 			// because the X format prints the two's-complement bits of the int.
-			result = String.Format(
-
-				"{0}\n\n" + "0x{1:X8}",
+			return String.Format(
+				"{0}\n\n0x{1:X8}",
 				_tpsRM.GetString("VIEWRST_TXT_RESTARTFAILED"),
 				hResult);
-			return result;
 		}
 
 		protected override void ActionItem_Click(object sender, System.EventArgs e)
@@ -335,15 +332,15 @@ namespace DRAVEVIO.Robotics.Tps.Views
 				string caption = _tpsRM.GetString("VIEWRST_TXT_CONFIRMWSTARTCAPTION");
 				Image image = _tpsRM.GetImage("tpu-restart32.png");
 
-				bool doDoRestart = true;
+				bool doRestart = true;
 				// The factory reset runs first and decides whether the restart happens at all. If
 				// the reset fails or is rejected, the controller is not restarted.
 				if (_factoryReset)
 				{
 					// Reset to factory default
-					doDoRestart = FactoryResetSC();
+					doRestart = FactoryResetSC();
 				}
-				if (doDoRestart)
+				if (doRestart)
 				{
 					// Do restart
 					RestartController();
@@ -360,8 +357,8 @@ namespace DRAVEVIO.Robotics.Tps.Views
 		/// </summary>
 		private void RestartController()
 		{
-			bool Request = false;
-			bool Force = false;
+			bool requestMotion = false;
+			bool requestConfiguration = false;
 
 			try
 			{
@@ -376,14 +373,13 @@ namespace DRAVEVIO.Robotics.Tps.Views
 						// If either request throws, the restart is abandoned with a warning, and
 						// the finally block releases whatever was already granted.
 						this._controller.RequestMaster(DRAVEVIO.Robotics.Dcl.MastershipResource.Motion);
-						Request = true;
+						requestMotion = true;
 
 						this._controller.RequestMaster(DRAVEVIO.Robotics.Dcl.MastershipResource.Configuration);
-						Force = true;
+						requestConfiguration = true;
 					}
-					catch (GeneralException gex)
+					catch (GeneralException)
 					{
-						int HResult = gex.HResult;
 						GTPUMessageBox.Show(this,
 							null,
 							_tpsRM.GetString("VIEWRST_TXT_RESTARTREJECTMASTERHEADING"),
@@ -415,9 +411,9 @@ namespace DRAVEVIO.Robotics.Tps.Views
 						string message = String.Empty;
 						string caption = String.Empty;
  
-						ReturnCodeRobAPI eexceptionCode = (ReturnCodeRobAPI) gex.HResult;
+						ReturnCodeRobAPI exceptionCode = (ReturnCodeRobAPI) gex.HResult;
 
-						switch (eexceptionCode)
+						switch (exceptionCode)
 						{
 							case ReturnCodeRobAPI.ACCESS_DENIED:
 								message = _tpsRM.GetString("VIEWUAS_TXT_ACCDENIEDMSG");
@@ -447,9 +443,9 @@ namespace DRAVEVIO.Robotics.Tps.Views
 						MessageBoxIcon messageIcon = MessageBoxIcon.None;
 						string caption = String.Empty;
 				
-						ReturnCodeRobAPI eexceptionCode = (ReturnCodeRobAPI)gex.HResult;
+						ReturnCodeRobAPI exceptionCode = (ReturnCodeRobAPI)gex.HResult;
 
-						switch (eexceptionCode)
+						switch (exceptionCode)
 						{
 							case ReturnCodeRobAPI.ACCESS_DENIED:
 								message = _tpsRM.GetString("VIEWUAS_TXT_ACCDENIEDMSG");
@@ -500,7 +496,7 @@ namespace DRAVEVIO.Robotics.Tps.Views
 			}
 			finally
 			{
-				if (Force)
+				if (requestConfiguration)
 				{
 					// Configuration mastership is taken after Motion, so it is released first,
 					// giving up the rights in reverse order of acquisition. The flags are set only
@@ -508,7 +504,7 @@ namespace DRAVEVIO.Robotics.Tps.Views
 					// rights that were not held.
 					this._controller.ReleaseMaster(DRAVEVIO.Robotics.Dcl.MastershipResource.Configuration);
 				}
-				if (Request)
+				if (requestMotion)
 				{
 					this._controller.ReleaseMaster(DRAVEVIO.Robotics.Dcl.MastershipResource.Motion);
 				}

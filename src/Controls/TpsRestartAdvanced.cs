@@ -75,7 +75,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 		private CheckBox _checkBox1;
 		private GroupBox _groupBox1;
 		private TpsResourceManager _tpsRM;
-		private Grant _grantRESTART;
+		private Grant _grantRestart;
 		private Grant _grantRestore;
 		private Grant _grantFactoryReset;
 		private string _UASViewLevel = string.Empty;
@@ -90,13 +90,13 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 				InitializeComponent();
 				RedoUIControls();
 
-				TpsFPSystemSettings UASViewLevel = new TpsFPSystemSettings(string.Empty);
+				TpsFPSystemSettings systemSettings = new TpsFPSystemSettings(string.Empty);
 				// The stored view level is compared with the name of UASViewLevelTypes.HIDE, so
 				// the match is by exact, case-sensitive text.
-				_UASViewLevel = UASViewLevel.GetProperty("UASViewLevel", "level");
+				_UASViewLevel = systemSettings.GetProperty("UASViewLevel", "level");
 
 				_grantRestore = rc.CheckUASRights("UAS_RESTORE");
-				_grantRESTART = rc.CheckUASRights("UAS_SYSTEM_ADMINISTRATION");
+				_grantRestart = rc.CheckUASRights("UAS_SYSTEM_ADMINISTRATION");
 				_grantFactoryReset = rc.CheckUASRights("UAS_LOCK_SAFETY_CONFIG");
 
 				// safety Option enabled ?
@@ -120,7 +120,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			
 				// A null grant is treated as the right being absent. The HIDE view level removes
 				// the options entirely; any other level keeps them visible but refuses them.
-				if(_grantRESTART == null)
+				if(_grantRestart == null)
 				{
 					if (UASViewLevelTypes.HIDE.ToString().Equals(_UASViewLevel))
 					{
@@ -331,8 +331,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 		{
 			try
 			{
-				var menu = new MainMenu();
-				this.Menu = menu;
+				this.Menu = new MainMenu();
 
 				this.ActionItemEnabled = true;
 				this.CancelItemEnabled = true;
@@ -480,15 +479,15 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 		}
 
 		
-		private void SetRestartModeRadioButtons(RestartModeType r)
+		private void SetRestartModeRadioButtons(RestartModeType restartMode)
 		{ 
 			try
 			{
-				_restartMode = r;
+				_restartMode = restartMode;
 
 				// A value matching no case leaves the current check unchanged while _restartMode
 				// still takes the new value.
-				switch (r)
+				switch (restartMode)
 				{
 					case RestartModeType.WarmStart:
 						_radioButton1.Checked = true;
@@ -668,7 +667,7 @@ namespace DRAVEVIO.Robotics.Tps.Controls
 			}
 			catch (Exception ex)
 			{
-				ExceptionHelp.HandleException(this, "uas_radioButton3_Click", ex);
+				ExceptionHelp.HandleException(this, "uas_radioButton_Click", ex);
 			}
 		}
 
